@@ -1,0 +1,49 @@
+using UnityEngine;
+using Parse;
+using System.Threading.Tasks;
+
+public class versionLoad : MonoBehaviour
+{
+    // 앱 버전을 조종합니다.
+
+    public static int app_version; // 불러온 버젼
+    public static int initailizeIndex; // google connect에서 이미 초기 설정을 했는지 아닌지
+    static System.Action<Task<ParseObject>> db;
+
+
+    void Awake()
+    {
+        DontDestroyOnLoad(gameObject);
+
+    }
+
+
+
+    void Start()
+    {
+        // Without network, return before counting, so a later Start can still fetch.
+        if(!googlePlayManager.instance.networkCheck())
+        { 
+            return;
+        }
+
+        // Fetch only once per app run.
+        if (initailizeIndex > 0) { return; }
+
+        ParseQuery<ParseObject> query = ParseObject.GetQuery("updateGuide");
+        // app_version keeps its previous value until this asynchronous fetch completes.
+        query.GetAsync("VhwlxXGYNu").ContinueWith(t =>
+        {
+            ParseObject update = t.Result;
+            app_version = update.Get<int>("version");
+        });
+        initailizeIndex += 1;
+    }
+
+    public static void playerUpdate()
+    {
+        ParseObject id = new ParseObject("UserConnection");
+        id["playerID"] = SA_Singleton<GooglePlayManager>.Instance.player.playerId;
+        var testObjectTask = id.SaveAsync();
+    }
+}
