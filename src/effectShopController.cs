@@ -229,6 +229,13 @@ public class effectShopController : MonoBehaviour {
 		brightness_back.color = ToColor ( new HSBColor (h , s , 1.0f));
 	}
 
+	// The five sliders send their changes here (NGUI eventReceiver).
+	void OnSliderChange(float value)
+	{
+		colorSelecting (hsbSlider [0].value , hsbSlider [1].value , hsbSlider [2].value);
+		sizeDistanceSelecting (transformSlider [0].value , transformSlider [1].value);
+	}
+
 	// 옵션창에 들어갔다가 나가고 옵션을 저장하는 함수.
 	void optionSelectComplete()
 	{

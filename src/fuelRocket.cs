@@ -514,6 +514,11 @@ public class fuelRocket : MonoBehaviour {
 		if(coll.gameObject.CompareTag("meteo")){
 			// During the whole 7-second boost window, meteors and fire balls do not kill.
 			if(!boostSwitch)			dead();
+			else{
+				coll.SendMessage("destroy", SendMessageOptions.DontRequireReceiver);
+				gameManager.instance.playObjectAdd(coll.transform);
+				coll.gameObject.SetActive(false);
+			}
 		}
 
 		if(coll.gameObject.CompareTag("stars")){
