@@ -1,6 +1,7 @@
 // Drives the example's scenes as a person would: each test launches the game anew (statics as in a new
 // process, prefs and Parse rows in a temporary folder), then types the example's commands.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -13,6 +14,12 @@ public static class Game {
 	public static string prefsFile { get { return Path.Combine(dir, "prefs.json"); } }
 	public static string rowsFile { get { return Path.Combine(dir, "rows.json"); } }
 	static StringWriter output;
+	static Dictionary<FieldInfo, object> initial;
+
+	static object copy(object value){
+		Array array = value as Array;
+		return array == null ? value : array.Clone();
+	}
 
 	// freshSave false keeps the prefs file, as a second launch on the same phone.
 	public static void Launch(bool freshSave = true, string network = "on", string language = "English", bool company = false, string rows = "{}", bool toMenu = true){
@@ -25,12 +32,17 @@ public static class Game {
 		Environment.SetEnvironmentVariable("GAME_LANGUAGE", language);
 		Host.Reset();
 		GooglePlayConnection.Reset();
-		foreach(Type type in typeof(gameManager).Assembly.GetTypes()){
-			if(type.ContainsGenericParameters)	continue;
-			foreach(FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)){
-				if(!field.IsLiteral && !field.IsInitOnly)	field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+		// The game's statics go back to the values they had when the test process began.
+		if(initial == null){
+			initial = new Dictionary<FieldInfo, object>();
+			foreach(Type type in typeof(gameManager).Assembly.GetTypes()){
+				foreach(FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)){
+					if(!type.ContainsGenericParameters && !field.IsLiteral && !field.IsInitOnly)	initial[field] = copy(field.GetValue(null));
+				}
 			}
-			if(type.TypeInitializer != null)	type.TypeInitializer.Invoke(null, null);
+		}
+		foreach(KeyValuePair<FieldInfo, object> field in initial){
+			field.Key.SetValue(null, copy(field.Value));
 		}
 		output = new StringWriter();
 		Console.SetOut(output);
