@@ -100,7 +100,7 @@ public static class Program {
 			if(label != null)	Console.WriteLine("label " + go.name + ": " + label.text);
 			UISprite sprite = go.GetComponent<UISprite>();
 			if(sprite != null && sprite.fillAmount < 1)	Console.WriteLine("sprite " + go.name + " fill " + sprite.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
-			if(go.name == "loadStateIcon" || go.name == "starButton")	Console.WriteLine("sprite " + go.name + ": " + sprite.spriteName);
+			if(sprite != null && sprite.spriteName != "" && go.name != "icon")	Console.WriteLine("sprite " + go.name + ": " + sprite.spriteName);
 			if(Array.IndexOf(windows, go.name) >= 0)	open += " " + go.name;
 		}
 		GameObject rocket = gameManager.currentCharacter;

@@ -141,7 +141,10 @@ public static class Scenes {
 
 		GameObject sound = obj("soundManager", null);
 		obj("playBgmSoundSource", sound.transform).AddComponent<AudioSource>().volume = 0.8f;
-		obj("optionBgmSoundSource", sound.transform).AddComponent<AudioSource>();
+		// Option music starts paused: the option window unpauses it (soundManager.optionBgmPlay).
+		AudioSource optionBgm = obj("optionBgmSoundSource", sound.transform).AddComponent<AudioSource>();
+		optionBgm.Play();
+		optionBgm.Pause();
 		soundManager sm = sound.AddComponent<soundManager>();
 		sm.bgmClip = new AudioClip[5];
 		for(int i = 0; i < 5; i++){
@@ -287,6 +290,8 @@ public static class Scenes {
 		GameObject limitless = obj("limitless", null, 0, 0, false);
 		game.limitless = limitless.transform;
 		limitless.AddComponent<AudioSource>();
+		// Side walls over a level's height; the root moves up with each level.
+		walls(limitless.transform, 0, 230, 660);
 		limitlessGameController endless = limitless.AddComponent<limitlessGameController>();
 		endless.playCamera = cam;
 		endless.patterns = new patternControl[4];
@@ -356,7 +361,8 @@ public static class Scenes {
 		colorControl.loopTileMap = tiles(colorMode.transform, "color");
 		colorControl.loopCollider = box("colorLoop", colorMode.transform, 0, 262.5f, 90, 4, "colorLoopCollider").transform;
 		box("colorStartMarker", colorMode.transform, 0, 40, 90, 4, "colorStart");
-		box("judgeCollider", colorMode.transform, 0, -50, 4, 4).AddComponent<judgeCollider>();
+		// Its own body, so what it touches does not reach the rocket a second time.
+		box("judgeCollider", colorMode.transform, 0, -50, 4, 4).AddComponent<Rigidbody2D>().gameObject.AddComponent<judgeCollider>();
 
 		// Repeat: a course that the pause marker moves up again.
 		GameObject repeatMode = obj("repeatMode", null, 0, 0, false);
@@ -388,6 +394,7 @@ public static class Scenes {
 		shop.backButton = toggle("portalShopBack", portalShop.transform, portalShop, false).GetComponent<UISprite>();
 		for(int i = 0; i < 5; i++){
 			shop.locker[i] = sprite("locker_" + i, portalShop.transform);
+			shop.locker[i].spriteName = "locker";
 			shop.locker[i].gameObject.AddComponent<Animation>();
 			shop.score[i] = label("portalScore_" + i, portalShop.transform);
 			shop.portalIcon[i] = intButton("portalIcon_" + i, portalShop.transform, portalShop, "portal_select", i).GetComponent<UISprite>();
@@ -485,7 +492,9 @@ public static class Scenes {
 		manager.GPSConnectGuide = obj("GPSConnectGuide", ui, 0, 0, false);
 		windows.Add(manager.GPSConnectGuide);
 		label("GPSConnectLabel", manager.GPSConnectGuide.transform, "SIGN IN TO GOOGLE PLAY");
-		button("connectButton", manager.GPSConnectGuide.transform, googlePlay, "gpConnectMessage").AddComponent<UIButtonActivate>().target = manager.GPSConnectGuide;
+		UIButtonActivate connectClose = button("connectButton", manager.GPSConnectGuide.transform, googlePlay, "gpConnectMessage").AddComponent<UIButtonActivate>();
+		connectClose.target = manager.GPSConnectGuide;
+		connectClose.state = false;
 		toggle("connectGuideClose", manager.GPSConnectGuide.transform, manager.GPSConnectGuide, false);
 		manager.evaluationWindow = obj("evaluationWindow", ui, 0, 0, false);
 		windows.Add(manager.evaluationWindow);
