@@ -31,7 +31,7 @@ public class achivementManager : MonoBehaviour {
 
 	void achieveCheck(int kind, int[] values, int total){
 		googlePlayManager gpm = googlePlayManager.instance;
-		if(gpm == null || !gpm.connectCheckState()){
+		if(!gpm.connectCheckState()){
 			return;
 		}
 		for(int i = 0; i < values.Length; i++){

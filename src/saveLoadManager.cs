@@ -259,16 +259,11 @@ public class saveLoadManager : MonoBehaviour {
 	}
 
 	static void copy<T>(T[] from, T[] to){
-		if(from != null){
-			System.Array.Copy(from, to, System.Math.Min(from.Length, to.Length));
-		}
+		System.Array.Copy(from, to, to.Length);
 	}
 
 	public static void jsonDataLoad(string json){
 		saveData d = JsonUtility.FromJson<saveData>(json);
-		if(d == null){
-			return;
-		}
 		gameManager.starValue = d.starValue;
 		gameManager.collectedStarValue = d.earnStar;
 		gameManager.selectCharacterID = d.selectCharacterID;
@@ -286,14 +281,12 @@ public class saveLoadManager : MonoBehaviour {
 		copy(d.effectNewValue, gameManager.effectNewValue);
 		copy(d.portalLockState, portalManager.portalLockState);
 		copy(d.portalScore, portalManager.portalScore);
-		if(d.effectColor != null){
-			for(int i = 0; i < gameManager.saveEffectColor.Length && i * 4 + 3 < d.effectColor.Length; i++){
-				gameManager.saveEffectColor[i] = new Color(d.effectColor[i * 4], d.effectColor[i * 4 + 1], d.effectColor[i * 4 + 2], d.effectColor[i * 4 + 3]);
-			}
+		for(int i = 0; i < gameManager.saveEffectColor.Length; i++){
+			gameManager.saveEffectColor[i] = new Color(d.effectColor[i * 4], d.effectColor[i * 4 + 1], d.effectColor[i * 4 + 2], d.effectColor[i * 4 + 3]);
 		}
 		// A best score never goes down: the cloud's counts only where it is higher.
 		long[] b = bestScores();
-		for(int i = 0; d.bestScore != null && i < 5 && i < d.bestScore.Length; i++){
+		for(int i = 0; i < 5; i++){
 			b[i] = System.Math.Max(b[i], d.bestScore[i]);
 		}
 		bestScoresSet(b);

@@ -38,7 +38,6 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(string methodName) { foreach (Coroutine c in Host.coroutines) if (c.owner == this && c.name == methodName) c.done = true; }
 		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-		public void StopAllCoroutines() => Host.StopCoroutines(this);
 
 		public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, -1);
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Host.invokes.Add(new Host.Invocation { owner = this, name = methodName, at = Host.time + time, rate = repeatRate });

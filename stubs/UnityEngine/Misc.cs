@@ -11,7 +11,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) => Console.WriteLine(message);
-		public static void LogWarning(object message) => Console.Error.WriteLine("[warning] " + message);
 		public static void LogError(object message) => Console.Error.WriteLine("[error] " + message);
 	}
 
@@ -102,7 +101,6 @@ namespace UnityEngine
 	{
 		public float volume = 1, pitch = 1;
 		public AudioClip clip;
-		public bool loop, mute;
 		public bool isPlaying { get; private set; }
 		bool paused;
 		public void Play() { isPlaying = true; paused = false; }

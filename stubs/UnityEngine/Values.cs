@@ -107,7 +107,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = MathF.PI, Deg2Rad = MathF.PI / 180f, Rad2Deg = 180f / MathF.PI;
+		public const float Deg2Rad = MathF.PI / 180f, Rad2Deg = 180f / MathF.PI;
 		public static float Abs(float f) => MathF.Abs(f);
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static int Min(int a, int b) => a < b ? a : b;
