@@ -183,10 +183,10 @@ public class effectShopController : MonoBehaviour {
 		
 		guideEffect.startColor = selectRgbColor;
 
-		// Size 0 gives 0.026 and size 1 gives 0.156. Distance 0 gives 4 particles/s and distance 1
-		// gives 21.6.
+		// Size 0 gives 0.026 and size 1 gives 0.156. Distance 0 gives 2 particles/s and distance 1
+		// gives 19.6.
 		guideEffect.startSize = selectSize * 0.13f + 0.026f;
-		guideEffect.emissionRate = selectDistance * 17.6f + 4.0f;
+		guideEffect.emissionRate = selectDistance * 17.6f + 2.0f;
 
 		transformSlider [0].value = selectSize;
 		transformSlider [1].value = selectDistance;

@@ -131,13 +131,12 @@ public class timingGameController : MonoBehaviour {
 			return;	
 		}
 		
-		// 0.005 per level but never below 0.05, so it only grows after level 10, moving the
-		// judgement windows down.
+		// 0.005 per level, moving the judgement windows down, capped at 0.05 from level 10.
 		float progressValue = currentLevel * 0.005f;
-		if(progressValue < 0.05f){
+		if(progressValue > 0.05f){
 			progressValue = 0.05f;	
 		}
-		// At p = 0.05: below -0.05 is a miss, -0.05 to 0.03 is best, up to 0.115 is good, and
+		// At the cap p = 0.05: below -0.05 is a miss, -0.05 to 0.03 is best, up to 0.115 is good, and
 		// anything larger is the lowest hit.
 		if(judgeValue < -0.05f){
 			effectPlay(3);	

@@ -178,19 +178,19 @@ public class ModeTests {
 	}
 
 	[Fact]
-	public void JudgingWindowsAndTheirShiftAfterLevelTen(){
+	public void JudgingWindowsShiftUntilLevelTenThenStay(){
 		Game.Launch();
 		start("timing");
 		Assert.True(Game.Until(() => timing.timingCircle.gameObject.activeSelf, 3));
 		judge(-0.1f, 0, 0, "-6");
 		judge(-0.05f, 10, 3, "+6");
-		judge(0.02f, 10, 3, "+6");
-		judge(0.04f, 6, 2, "+4");
-		judge(0.11f, 6, 2, "+4");
-		judge(0.12f, 3, 1, "+2");
+		judge(0.08f, 10, 3, "+6");
+		judge(0.09f, 6, 2, "+4");
+		judge(0.17f, 3, 1, "+2");
 		timing.currentLevel = 20;
-		judge(0, 6, 2, "+4");
-		judge(0.07f, 3, 1, "+2");
+		judge(0, 10, 3, "+6");
+		judge(0.04f, 6, 2, "+4");
+		judge(0.12f, 3, 1, "+2");
 		Assert.Equal("" + gameManager.normalScore_T, Game.Text("currentScore"));
 		Assert.Empty(Host.exceptions);
 	}
