@@ -43,7 +43,8 @@ public static class Program {
 		if(word.Length == 0)	return;
 		switch(word[0]){
 		case "wait":
-			Host.Run(float.Parse(word[1], CultureInfo.InvariantCulture));
+			if(word.Length < 2 || !float.TryParse(word[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))	goto default;
+			Host.Run(seconds);
 			break;
 		case "tap":
 			Input.QueuePress(center);
@@ -66,15 +67,17 @@ public static class Program {
 			Host.Step();
 			break;
 		case "slide":
+			if(word.Length < 3 || !float.TryParse(word[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float value))	goto default;
 			GameObject slider = GameObject.Find(word[1]);
 			if(slider == null || slider.GetComponent<UISlider>() == null){
 				Console.WriteLine("no slider: " + word[1]);
 				break;
 			}
-			slider.GetComponent<UISlider>().value = float.Parse(word[2], CultureInfo.InvariantCulture);
+			slider.GetComponent<UISlider>().value = value;
 			Host.Step();
 			break;
 		case "answer":
+			if(word.Length < 2 || (word[1] != "yes" && word[1] != "no"))	goto default;
 			if(AndroidDialog.current == null){
 				Console.WriteLine("no dialog open");
 				break;
@@ -94,8 +97,13 @@ public static class Program {
 	static void show(){
 		Console.WriteLine("scene " + Host.loadedScene);
 		string open = "";
+		effectShopController shop = null;
 		foreach(GameObject go in Host.AllObjects){
 			if(!go.activeInHierarchy)	continue;
+			mainMenuRocket menuRocket = go.GetComponent<mainMenuRocket>();
+			if(menuRocket != null)	Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "menu rocket x {0:0.0} y {1:0.0} skin {2} trail {3}", go.transform.position.x, go.transform.position.y, menuRocket.body.spriteName, color(menuRocket.moveEffect.startColor)));
+			if(go.GetComponent<shootingStar>() != null)	Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "shooting star x {0:0.0} y {1:0.0}", go.transform.position.x, go.transform.position.y));
+			if(go.GetComponent<effectShopController>() != null)	shop = go.GetComponent<effectShopController>();
 			UILabel label = go.GetComponent<UILabel>();
 			if(label != null)	Console.WriteLine("label " + go.name + ": " + label.text);
 			UISprite sprite = go.GetComponent<UISprite>();
@@ -108,8 +116,29 @@ public static class Program {
 			Vector3 p = rocket.transform.position;
 			fuelRocket script = rocket.GetComponent<fuelRocket>();
 			string heading = rocket.transform.rotation.eulerAngles.z > 180 ? "right" : "left";
-			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "rocket x {0:0.0} y {1:0.0} heading {2} speed {3:0.0}", p.x, p.y, heading, script.moveSpeed));
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "rocket x {0:0.0} y {1:0.0} heading {2} speed {3:0.0} trail {4}", p.x, p.y, heading, script.moveSpeed, particle(script.moveEffect)));
+		}
+		if(shop != null && shop.colorSelector.activeInHierarchy){
+			Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "sliders hue {0:0.00} saturation {1:0.00} brightness {2:0.00} size {3:0.00} density {4:0.00}",
+				shop.hsbSlider[0].value, shop.hsbSlider[1].value, shop.hsbSlider[2].value, shop.transformSlider[0].value, shop.transformSlider[1].value));
+			Console.WriteLine("preview " + particle(shop.guideEffect));
+		}
+		if(soundManager.instance != null){
+			Console.WriteLine("music " + (soundManager.bgmSound.clip == null ? "none" : soundManager.bgmSound.clip.name) + " " + state(soundManager.bgmSound)
+				+ ", option music " + state(soundManager.optionBgmSound));
 		}
 		Console.WriteLine("windows:" + open);
+	}
+
+	static string color(Color c){
+		return string.Format(CultureInfo.InvariantCulture, "({0:0.00}, {1:0.00}, {2:0.00})", c.r, c.g, c.b);
+	}
+
+	static string particle(ParticleSystem p){
+		return string.Format(CultureInfo.InvariantCulture, "colour {0} size {1:0.000} rate {2:0.00}", color(p.startColor), p.startSize, p.emissionRate);
+	}
+
+	static string state(AudioSource source){
+		return source.isPlaying ? "playing" : source.paused ? "paused" : "stopped";
 	}
 }

@@ -102,7 +102,7 @@ namespace UnityEngine
 		public float volume = 1, pitch = 1;
 		public AudioClip clip;
 		public bool isPlaying { get; private set; }
-		bool paused;
+		public bool paused { get; private set; }
 		public void Play() { isPlaying = true; paused = false; }
 		public void Pause() { if (isPlaying) { isPlaying = false; paused = true; } }
 		public void UnPause() { if (paused) { isPlaying = true; paused = false; } }
