@@ -24,11 +24,12 @@ public static class Program {
 		return string.IsNullOrEmpty(value) ? fallback : value;
 	}
 
-	// Settings: GAME_PREFS and GAME_PARSE_ROWS files, GAME_NETWORK on|off, GAME_LANGUAGE, GAME_PLATFORM.
+	// Settings: GAME_PREFS, GAME_PARSE_ROWS and GAME_PLAY files, GAME_NETWORK on|off, GAME_LANGUAGE, GAME_PLATFORM.
 	public static void Setup(bool company){
 		string dir = Path.GetTempPath();
 		PlayerPrefs.path = setting("GAME_PREFS", Path.Combine(dir, "game_prefs.json"));
 		Parse.ParseClient.rowsFile = setting("GAME_PARSE_ROWS", Path.Combine(dir, "game_parse_rows.json"));
+		GooglePlayAccount.file = setting("GAME_PLAY", Path.Combine(dir, "game_play.json"));
 		Application.internetReachability = setting("GAME_NETWORK", "on") == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 		Application.systemLanguage = Enum.Parse<SystemLanguage>(setting("GAME_LANGUAGE", "English"), true);
 		Application.platform = Enum.Parse<RuntimePlatform>(setting("GAME_PLATFORM", "Android"), true);

@@ -1,8 +1,12 @@
-// Stand-in for the Google Play services and Android dialogs plug-in: sign-in, leaderboards, achievements,
-// events and saved games kept in memory for the run; dialogs printed and answered by the host.
+// Stand-in for the Google Play services and Android dialogs plug-in: sign-in and events for the run; the
+// account's leaderboard bests, achievement states and saved games in one JSON file (GooglePlayAccount);
+// dialogs printed and answered by the host.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using System.Text.Json.Nodes;
 using UnityEngine;
 
 public enum GPConnectionState { STATE_CONNECTED, STATE_DISCONNECTED, STATE_CONNECTING }
@@ -32,6 +36,29 @@ public class SA_Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	protected void Later(Action answer) { StartCoroutine(LaterCo(answer)); }
 	static IEnumerator LaterCo(Action answer) { yield return null; answer(); }
 	protected static bool connected => GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED;
+}
+
+// The player's account: { "bests": { board: score }, "achievements": { id: state }, "saves": { name: data } }.
+public static class GooglePlayAccount
+{
+	public static string file;
+
+	static JsonObject Part(JsonObject root, string part)
+	{
+		if (!(root[part] is JsonObject o)) root[part] = o = new JsonObject();
+		return o;
+	}
+
+	static JsonObject Root() => File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) as JsonObject ?? new JsonObject() : new JsonObject();
+
+	internal static JsonObject Read(string part) => Part(Root(), part);
+
+	internal static void Write(string part, string key, JsonNode value)
+	{
+		JsonObject root = Root();
+		Part(root, part)[key] = value;
+		File.WriteAllText(file, root.ToJsonString(new JsonSerializerOptions { WriteIndented = true }));
+	}
 }
 
 public class GooglePlayConnectionResult { public bool IsSuccess; }
@@ -77,9 +104,8 @@ public class GPLeaderBoard
 
 	public GPScore GetCurrentPlayerScore(GPBoardTimeSpan span, GPCollectionType collection)
 	{
-		long best;
-		bool any = GooglePlayManager.bests.TryGetValue(Id, out best);
-		return GooglePlayManager.boardsLoaded ? new GPScore { LongScore = best, Rank = any ? 1 : 0 } : null;
+		JsonNode best = GooglePlayAccount.Read("bests")[Id];
+		return GooglePlayManager.boardsLoaded ? new GPScore { LongScore = best == null ? 0 : (long)best, Rank = best == null ? 0 : 1 } : null;
 	}
 }
 
@@ -87,7 +113,6 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 {
 	internal static GooglePlayerTemplate me;
 	internal static bool boardsLoaded;
-	internal static readonly Dictionary<string, long> bests = new Dictionary<string, long>();
 	static readonly List<GPAchievement> achievements = new List<GPAchievement>();
 	public static event Action<GooglePlayResult> ActionLeaderboardsLoaded, ActionAchievementsLoaded;
 
@@ -98,15 +123,14 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	{
 		me = null;
 		boardsLoaded = false;
-		bests.Clear();
 		achievements.Clear();
 		ActionLeaderboardsLoaded = ActionAchievementsLoaded = null;
 	}
 
 	public void SubmitScoreById(string id, long score)
 	{
-		long best;
-		if (connected && (!bests.TryGetValue(id, out best) || score > best)) bests[id] = score;
+		JsonNode best = GooglePlayAccount.Read("bests")[id];
+		if (connected && (best == null || score > (long)best)) GooglePlayAccount.Write("bests", id, score);
 	}
 
 	public void LoadLeaderBoards()
@@ -120,7 +144,11 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 
 	public void loadAchievements()
 	{
-		Later(() => { ActionAchievementsLoaded?.Invoke(new GooglePlayResult { IsSucceeded = connected }); });
+		Later(() =>
+		{
+			if (connected) foreach (KeyValuePair<string, JsonNode> a in GooglePlayAccount.Read("achievements")) GetAchievement(a.Key).State = Enum.Parse<GPAchievementState>((string)a.Value);
+			ActionAchievementsLoaded?.Invoke(new GooglePlayResult { IsSucceeded = connected });
+		});
 	}
 
 	public GPLeaderBoard GetLeaderBoard(string id) => new GPLeaderBoard { Id = id };
@@ -132,13 +160,20 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 		return a;
 	}
 
-	public void UnlockAchievementById(string id) { if (connected) GetAchievement(id).State = GPAchievementState.STATE_UNLOCKED; }
+	public void UnlockAchievementById(string id)
+	{
+		if (!connected) return;
+		GetAchievement(id).State = GPAchievementState.STATE_UNLOCKED;
+		GooglePlayAccount.Write("achievements", id, GPAchievementState.STATE_UNLOCKED.ToString());
+	}
+
 	public void IncrementAchievementById(string id, int steps) { if (connected) GetAchievement(id).CurrentSteps += steps; }
 
 	public void ShowLeaderBoardsUI()
 	{
+		JsonObject bests = GooglePlayAccount.Read("bests");
 		Console.WriteLine("[leaderboards] " + bests.Count + " boards");
-		foreach (KeyValuePair<string, long> b in bests) Console.WriteLine("[leaderboards] " + b.Key + ": " + b.Value);
+		foreach (KeyValuePair<string, JsonNode> b in bests) Console.WriteLine("[leaderboards] " + b.Key + ": " + b.Value);
 	}
 
 	public void ShowAchievementsUI()
@@ -164,20 +199,17 @@ public class GooglePlayEvents : SA_Singleton<GooglePlayEvents>
 
 public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesManager>
 {
-	static readonly Dictionary<string, string> saves = new Dictionary<string, string>();
 	public static event Action<GP_SpanshotLoadResult> ActionGameSaveLoaded;
 
-	internal static void Clear() { saves.Clear(); ActionGameSaveLoaded = null; }
-	public void CreateNewSnapshot(string name, string data) { if (connected) saves[name] = data; }
+	internal static void Clear() { ActionGameSaveLoaded = null; }
+	public void CreateNewSnapshot(string name, string data) { if (connected) GooglePlayAccount.Write("saves", name, data); }
 
 	public void LoadSpanshotByName(string name)
 	{
 		Later(() =>
 		{
-			string data;
-			saves.TryGetValue(name, out data);
 			GP_SpanshotLoadResult r = new GP_SpanshotLoadResult { IsSucceeded = connected };
-			if (connected) r.Snapshot = new GP_Snapshot { stringData = data ?? "" };
+			if (connected) r.Snapshot = new GP_Snapshot { stringData = (string)GooglePlayAccount.Read("saves")[name] ?? "" };
 			ActionGameSaveLoaded?.Invoke(r);
 		});
 	}

@@ -13,6 +13,7 @@ public static class Game {
 	static readonly string dir = Path.Combine(Path.GetTempPath(), "game_tests_" + Environment.ProcessId);
 	public static string prefsFile { get { return Path.Combine(dir, "prefs.json"); } }
 	public static string rowsFile { get { return Path.Combine(dir, "rows.json"); } }
+	static string accountFile { get { return Path.Combine(dir, "play.json"); } }
 	static StringWriter output;
 	static Dictionary<FieldInfo, object> initial;
 
@@ -21,13 +22,15 @@ public static class Game {
 		return array == null ? value : array.Clone();
 	}
 
-	// freshSave false keeps the prefs file, as a second launch on the same phone.
-	public static void Launch(bool freshSave = true, string network = "on", string language = "English", bool company = false, string rows = "{}", bool toMenu = true){
+	// freshSave false keeps the prefs file, as a second launch on the same phone; keepAccount, a new phone.
+	public static void Launch(bool freshSave = true, string network = "on", string language = "English", bool company = false, string rows = "{}", bool toMenu = true, bool keepAccount = false){
 		Directory.CreateDirectory(dir);
 		if(freshSave)	File.Delete(prefsFile);
+		if(freshSave && !keepAccount)	File.Delete(accountFile);
 		File.WriteAllText(rowsFile, rows);
 		Environment.SetEnvironmentVariable("GAME_PREFS", prefsFile);
 		Environment.SetEnvironmentVariable("GAME_PARSE_ROWS", rowsFile);
+		Environment.SetEnvironmentVariable("GAME_PLAY", accountFile);
 		Environment.SetEnvironmentVariable("GAME_NETWORK", network);
 		Environment.SetEnvironmentVariable("GAME_LANGUAGE", language);
 		Host.Reset();

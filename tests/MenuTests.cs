@@ -97,11 +97,7 @@ public class MenuTests {
 		Game.Launch(false);
 		Assert.Equal(set, values());
 		Assert.Equal(saved, cloud());
-		Game.Launch(toMenu: false);
-		Assert.True(Game.Until(() => GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED, 3));
-		SA_Singleton<GooglePlaySavedGamesManager>.Instance.CreateNewSnapshot("StarSpace_SaveData", saved);
-		Assert.True(Game.Until(() => Host.loadedScene == 1, 2));
-		Host.Step();
+		Game.Launch(keepAccount: true);
 		Assert.Equal("1234", Game.Text("starValue"));
 		Assert.Equal(set, values());
 		Assert.Equal(90, EncryptedPlayerPrefs.GetInt("portalScore1"));
