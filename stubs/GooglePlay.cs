@@ -104,8 +104,9 @@ public class GPLeaderBoard
 
 	public GPScore GetCurrentPlayerScore(GPBoardTimeSpan span, GPCollectionType collection)
 	{
+		if (!GooglePlayManager.boardsLoaded) return null;
 		JsonNode best = GooglePlayAccount.Read("bests")[Id];
-		return GooglePlayManager.boardsLoaded ? new GPScore { LongScore = best == null ? 0 : (long)best, Rank = best == null ? 0 : 1 } : null;
+		return new GPScore { LongScore = best == null ? 0 : (long)best, Rank = best == null ? 0 : 1 };
 	}
 }
 
@@ -129,8 +130,9 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 
 	public void SubmitScoreById(string id, long score)
 	{
+		if (!connected) return;
 		JsonNode best = GooglePlayAccount.Read("bests")[id];
-		if (connected && (best == null || score > (long)best)) GooglePlayAccount.Write("bests", id, score);
+		if (best == null || score > (long)best) GooglePlayAccount.Write("bests", id, score);
 	}
 
 	public void LoadLeaderBoards()
