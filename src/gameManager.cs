@@ -433,7 +433,7 @@ public class gameManager : MonoBehaviour {
 
 
 	public static void ad_starGet(){
-		starValue = adGetStarValue;
+		starValue += adGetStarValue;
 	}
 
 	public static int characterOwnNum(){
