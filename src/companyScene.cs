@@ -27,9 +27,11 @@ public class companyScene : MonoBehaviour {
     IEnumerator againConnect()
     {
         yield return new WaitForSeconds(5);
-        // Checks every 5 seconds and reschedules itself while disconnected; it never calls
-        // gpConnect again.
+        // Checks every 5 seconds and, while disconnected, connects again and reschedules itself.
         if (GooglePlayConnection.State == GPConnectionState.STATE_DISCONNECTED)
+        {
+            googlePlayManager.instance.gpConnect();
             StartCoroutine("againConnect");
+        }
     }
 }

@@ -348,6 +348,8 @@ public class fuelRocket : MonoBehaviour {
 	}
 
 	public void dead(){
+		// Once dead, later hazard, wall or lock triggers change nothing.
+		if(deadSwitch)		return;
 		deadSwitch = true;
 		soundManager.sfxPlay(8);
 		Vector3 reducScale = new Vector3(0,0,0);
@@ -473,6 +475,7 @@ public class fuelRocket : MonoBehaviour {
 				soundManager.sfxPlay(7);
 
 				keyGuide.gameObject.SetActive(false);
+				curKeyID = -1;
 
 
 			}else{

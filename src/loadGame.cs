@@ -204,6 +204,7 @@ public class loadGame : MonoBehaviour
 
 	private void ActionGameSaveLoaded(GP_SpanshotLoadResult result)
 	{
+		GooglePlaySavedGamesManager.ActionGameSaveLoaded -= this.ActionGameSaveLoaded;
 		if (result.IsSucceeded)
 		{
 			// An empty or null snapshot is skipped so it cannot overwrite local progress, and it

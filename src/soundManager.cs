@@ -36,12 +36,15 @@ public class soundManager : MonoBehaviour {
 		
 		startPitch = bgmSound.pitch;
 		
-		soundID = new int[soundName.Length];
-		AndroidNativeAudio.makePool (1);
-		// Each sound loads once per Awake. sfxPlay reads soundID and soundVolume with the same id,
+		// The pool is made and each sound loaded on the first Awake only; being static, soundID
+		// carries over to later instances. sfxPlay reads soundID and soundVolume with the same id,
 		// so both arrays must match soundName's length.
-		for(int i = 0 ; i < soundName.Length ; i++){
-			soundID[i] = AndroidNativeAudio.load("Android Native Audio/" + soundName[i] + ".mp3", false);
+		if(initialzeIndex == 0){
+			soundID = new int[soundName.Length];
+			AndroidNativeAudio.makePool (1);
+			for(int i = 0 ; i < soundName.Length ; i++){
+				soundID[i] = AndroidNativeAudio.load("Android Native Audio/" + soundName[i] + ".mp3", false);
+			}
 		}
 		
 		Initialize();

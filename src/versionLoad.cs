@@ -27,13 +27,15 @@ public class versionLoad : MonoBehaviour
             return;
         }
 
-        // Fetch only once per app run.
+        // Fetch only once per app run, unless the fetch fails.
         if (initailizeIndex > 0) { return; }
 
         ParseQuery<ParseObject> query = ParseObject.GetQuery("updateGuide");
         // app_version keeps its previous value until this asynchronous fetch completes.
         query.GetAsync("VhwlxXGYNu").ContinueWith(t =>
         {
+            // A failed fetch is observed here and uncounted, so a later Start can fetch again.
+            if (t.Exception != null) { initailizeIndex -= 1; return; }
             ParseObject update = t.Result;
             app_version = update.Get<int>("version");
         });
