@@ -475,7 +475,6 @@ public class fuelRocket : MonoBehaviour {
 				soundManager.sfxPlay(7);
 
 				keyGuide.gameObject.SetActive(false);
-				curKeyID = -1;
 
 
 			}else{

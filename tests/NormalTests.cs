@@ -166,6 +166,18 @@ public class NormalTests {
 		Assert.Empty(Host.exceptions);
 	}
 
+	// Taps every 0.5 s meet lock 0 again while it shrinks; the held key still lets the rocket through.
+	[Fact]
+	public void KeyHolderPassesLockMetAgainWhileItShrinks(){
+		Game.Launch();
+		Game.Do("click playButton");
+		for(int i = 0; i < 14; i++)	Game.Do("tap", "wait 0.467");
+		Assert.True(gameManager.gamePlaying);
+		Assert.True(y > 152.8f);
+		Assert.False(Game.Find<Transform>("stage_0").Find("lock_0").gameObject.activeSelf);
+		Assert.Empty(Host.exceptions);
+	}
+
 	[Fact]
 	public void PortalRecordsOnlyHigherScoresNoneAfterEndPointAndRewardScales(){
 		FirstRun();
