@@ -25,7 +25,7 @@ public class followCamera : MonoBehaviour
 		}
 		// X is pinned to 0 and Z to -20, so the camera tracks only the target's height plus pos_y.
 		Vector3 movePos = new Vector3(0f, this.target.position.y + this.pos_y, -20f);
-		base.transform.position = movePos;
+		transform.position = movePos;
 	}
 
 	public Transform target;

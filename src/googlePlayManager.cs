@@ -10,8 +10,8 @@ public class googlePlayManager : MonoBehaviour
 	/// </summary>
 	private void Awake()
 	{
-		googlePlayManager.instance = base.GetComponent<googlePlayManager>();
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		instance = GetComponent<googlePlayManager>();
+		DontDestroyOnLoad(gameObject);
 		this.EVENT_ID[0] = "YOUR_EVENT_ID_0";
 		this.EVENT_ID[1] = "YOUR_EVENT_ID_1";
 		this.EVENT_ID[2] = "YOUR_EVENT_ID_2";

@@ -5,7 +5,7 @@ public class loadGame : MonoBehaviour
 {
 	private void Awake()
 	{
-		loadGame.instance = base.GetComponent<loadGame>();
+		instance = GetComponent<loadGame>();
 	}
 
 	/// <summary>
@@ -17,7 +17,7 @@ public class loadGame : MonoBehaviour
 		yield return new WaitForSeconds(2f);
 		this.company.SetActive(false);
 		this.loadingGuide.SetActive(true);
-		base.StartCoroutine("failLoad");
+		StartCoroutine("failLoad");
 		this.progress += 0.2f;
 		if (Application.platform == RuntimePlatform.Android)
 		{
@@ -28,7 +28,7 @@ public class loadGame : MonoBehaviour
 			{
 				this.gameDataLoad();
 				saveLoadManager.bestScoreLoadDisk();
-				base.StartCoroutine("load_IE");
+				StartCoroutine("load_IE");
 			}
 			else
 			{
@@ -41,9 +41,8 @@ public class loadGame : MonoBehaviour
 		{
 			this.gameDataLoad();
 			saveLoadManager.bestScoreLoadDisk();
-			base.StartCoroutine("load_IE");
+			StartCoroutine("load_IE");
 		}
-		yield break;
 	}
 
 	private void achieveValueLabelSet()
@@ -78,7 +77,7 @@ public class loadGame : MonoBehaviour
 		else
 		{
 			saveLoadManager.bestScoreLoadDisk();
-			base.StartCoroutine("load_IE");
+			StartCoroutine("load_IE");
 		}
 	}
 
@@ -134,7 +133,7 @@ public class loadGame : MonoBehaviour
 		if (SA_Singleton<GooglePlayManager>.Instance.player == null)
 		{
 			saveLoadManager.bestScoreLoadDisk();
-			base.StartCoroutine("load_IE");
+			StartCoroutine("load_IE");
 			EncryptedPlayerPrefs.SetInt("noLoginChecker", 1);
 		}
 		else
@@ -184,13 +183,13 @@ public class loadGame : MonoBehaviour
 			else
 			{
 				saveLoadManager.instance.googleGameSave(false);
-				base.StartCoroutine("load_IE");
+				StartCoroutine("load_IE");
 			}
 		}
 		else
 		{
 			saveLoadManager.instance.googleGameSave(false);
-			base.StartCoroutine("load_IE");
+			StartCoroutine("load_IE");
 		}
 	}
 
@@ -216,12 +215,12 @@ public class loadGame : MonoBehaviour
 			EncryptedPlayerPrefs.SetInt("googleSaveLoad", 1);
 			this.achieveValueLabelSet();
 			this.progress += 0.1f;
-			base.StartCoroutine("load_IE");
+			StartCoroutine("load_IE");
 		}
 		else
 		{
 			this.progress += 0.1f;
-			base.StartCoroutine("load_IE");
+			StartCoroutine("load_IE");
 		}
 	}
 
@@ -236,7 +235,6 @@ public class loadGame : MonoBehaviour
 		yield return new WaitForSeconds(1f);
 		this.async = Application.LoadLevelAsync(1);
 		this.loadSwitch = true;
-		yield break;
 	}
 
 	private IEnumerator failLoad()
@@ -244,9 +242,8 @@ public class loadGame : MonoBehaviour
 		yield return new WaitForSeconds(8f);
 		if (!this.connectChecker)
 		{
-			base.StartCoroutine("load_IE");
+			StartCoroutine("load_IE");
 		}
-		yield break;
 	}
 
 	/// <summary>

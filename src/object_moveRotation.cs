@@ -17,8 +17,8 @@ public class object_moveRotation : MonoBehaviour
 		{
 			this.rotation = 0f;
 		}
-		this.rotation = Mathf.MoveTowards(this.rotation, 1.0E+07f, Time.smoothDeltaTime * this.speed);
-		base.transform.rotation = Quaternion.Euler(0f, 0f, this.rotation);
+		this.rotation = Mathf.MoveTowards(this.rotation, 10000000f, Time.smoothDeltaTime * this.speed);
+		transform.rotation = Quaternion.Euler(0f, 0f, this.rotation);
 	}
 
 	public float speed;

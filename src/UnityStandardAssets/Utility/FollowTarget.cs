@@ -9,7 +9,7 @@ namespace UnityStandardAssets.Utility
 	{
 		private void LateUpdate()
 		{
-			base.transform.position = this.target.position + this.offset;
+			transform.position = this.target.position + this.offset;
 		}
 
 		public Transform target;
