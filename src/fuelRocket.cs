@@ -203,7 +203,7 @@ public class fuelRocket : MonoBehaviour {
 	}
 
 	private void curveTouch(){
-		Vector2 touchPos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		Vector2 touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		RaycastHit2D hit = Physics2D.Raycast(touchPos, Vector2.zero);
 		
 		// A tap counts only if it hits a collider tagged MainCamera.
@@ -261,7 +261,7 @@ public class fuelRocket : MonoBehaviour {
 		// Speed eases towards moveSpeed at accelValue per second rather than jumping to it.
 		curSpeed = Mathf.MoveTowards(curSpeed, moveSpeed, Time.smoothDeltaTime * accelValue);
 
-		transform.Translate((Vector3)(moveVector * Time.smoothDeltaTime * curSpeed));
+		transform.Translate(moveVector * Time.smoothDeltaTime * curSpeed);
 	}
 
 
@@ -271,7 +271,7 @@ public class fuelRocket : MonoBehaviour {
 		// Boost aims 30 above normal speed, with the same acceleration.
 		curSpeed = Mathf.MoveTowards(curSpeed, moveSpeed + 30f , Time.smoothDeltaTime * accelValue);
 
-		transform.Translate((Vector3)(moveVector * Time.smoothDeltaTime * curSpeed));
+		transform.Translate(moveVector * Time.smoothDeltaTime * curSpeed);
 	}
 
 	private float boostTime;
@@ -342,8 +342,7 @@ public class fuelRocket : MonoBehaviour {
 	public void distanceSet(){
 		// Indexes portalLines by currentLevel, so the list needs an entry for each level that can
 		// be reached.
-		Vector3 position = portalManager.instance.portalLines[currentLevel].position;
-		nextLevelPos = position;
+		nextLevelPos = portalManager.instance.portalLines[currentLevel].position;
 	
 	}
 
@@ -352,7 +351,6 @@ public class fuelRocket : MonoBehaviour {
 		if(deadSwitch)		return;
 		deadSwitch = true;
 		soundManager.sfxPlay(8);
-		Vector3 reducScale = new Vector3(0,0,0);
 
 		if(gameManager.instance.modeId == 1){
 			boostEffect_left.gameObject.SetActive(false);

@@ -117,7 +117,7 @@ public class timingGameController : MonoBehaviour {
 		
 		circleNum++;
 		// The level rises every 10 circles, and size and speed refresh only on those steps.
-		currentLevel = (int)(circleNum / 10);
+		currentLevel = circleNum / 10;
 		if(circleNum%10 == 0 && circleNum > 0){
 			levelSize = levelSizeGet();
 			rocket.moveSpeed = levelSpeedGet();
@@ -185,8 +185,7 @@ public class timingGameController : MonoBehaviour {
 	void effectPlay(int id){
 		// Effect ids 0 to 3 play sounds 15 to 18 and need four judgeEffect entries.
 		int sfxId = 15 + id;
-		ParticleSystem tEffect = new ParticleSystem();
-		tEffect = judgeEffect[id];
+		ParticleSystem tEffect = judgeEffect[id];
 		tEffect.transform.position = timingCircle.transform.position;
 		tEffect.Play();
 		soundManager.sfxPlay(sfxId);

@@ -46,6 +46,6 @@ public class versionLoad : MonoBehaviour
     {
         ParseObject id = new ParseObject("UserConnection");
         id["playerID"] = SA_Singleton<GooglePlayManager>.Instance.player.playerId;
-        var testObjectTask = id.SaveAsync();
+        id.SaveAsync();
     }
 }
