@@ -285,19 +285,19 @@ public class effectShopController : MonoBehaviour {
 	void buyEffect()
 	{
 		int rand = 0;
-		bool count = true;
-		List<int> adList = new List<int> ();
+		bool allOwned = true;
+		List<int> unownedList = new List<int> ();
 
 		// If every effect is owned, return before any stars are spent.
 		for(int i = 0; i < effectButtons.Length ; i++)
 		{
 			if(gameManager.effectOwn[i] == false)
 			{
-				count = false;
+				allOwned = false;
 			}
 		}
 
-		if(count)
+		if(allOwned)
 		{
 			return;
 		}
@@ -313,15 +313,15 @@ public class effectShopController : MonoBehaviour {
 			{
 				if(gameManager.effectOwn[i] == false)
 				{
-					adList.Add (i);
+					unownedList.Add (i);
 				}
 			}
 
 			// The int overload excludes its max, so the index is 0..Count-1. The list is non-empty
 			// because of the check above.
-			tempRand = UnityEngine.Random.Range (0 , adList.Count );
+			tempRand = UnityEngine.Random.Range (0 , unownedList.Count );
 
-			rand = adList[tempRand];
+			rand = unownedList[tempRand];
 
 			gameManager.starPlus(-1 * gameManager.effectPackPrice);
 			gameManager.effectOwn[rand] = true;

@@ -77,7 +77,7 @@ public class gameManager : MonoBehaviour {
 
 	GameObject scoreUI;
 
-	public static int initialzeIndex;
+	public static int initializeIndex;
 
 	public static gameManager instance;
 
@@ -153,7 +153,7 @@ public class gameManager : MonoBehaviour {
 
 		// Static counter survives scene reloads, so the update prompt is checked only once per app
 		// run.
-		if(initialzeIndex != 0)					return;
+		if(initializeIndex != 0)					return;
 		
 		// Prompts when the remotely loaded version is higher than this build's version number.
 		if(version < versionLoad.app_version){
@@ -168,7 +168,7 @@ public class gameManager : MonoBehaviour {
 			}
 		}
 
-		initialzeIndex ++;
+		initializeIndex ++;
 	}
 
 	void OnDialogClose (AndroidDialogResult result) {

@@ -12,7 +12,7 @@ public class shootingStar : MonoBehaviour {
 	void Awake(){
 		trail = GetComponent<TrailRenderer>();
 	}
-	void angleSet(int directoin){
+	void angleSet(int direction){
 		float angle = 0;
 		
 		// One random factor scales width, trail time and particle size together. At 0.5 these give
@@ -23,9 +23,9 @@ public class shootingStar : MonoBehaviour {
 		star.startSize = 6.0f * random;
 		
 		// Direction 0 uses the left range and 1 the right. Any other value leaves the angle at 0.
-		if(directoin == 0){
+		if(direction == 0){
 			angle = Random.Range(applyAngle_left[0],applyAngle_left[1]);
-		}else if(directoin == 1){
+		}else if(direction == 1){
 			angle = Random.Range(applyAngle_right[0],applyAngle_right[1]);
 		}
 		

@@ -23,7 +23,7 @@ public class soundManager : MonoBehaviour {
 	
 	public static soundManager instance;
 	
-	public static int initialzeIndex;
+	public static int initializeIndex;
 	public static float start_bgmVolume;
 	
 	void Awake(){
@@ -39,7 +39,7 @@ public class soundManager : MonoBehaviour {
 		// The pool is made and each sound loaded on the first Awake only; being static, soundID
 		// carries over to later instances. sfxPlay reads soundID and soundVolume with the same id,
 		// so both arrays must match soundName's length.
-		if(initialzeIndex == 0){
+		if(initializeIndex == 0){
 			soundID = new int[soundName.Length];
 			AndroidNativeAudio.makePool (1);
 			for(int i = 0 ; i < soundName.Length ; i++){
@@ -53,11 +53,11 @@ public class soundManager : MonoBehaviour {
 	void Initialize(){
 		// The base music volume is captured only on the first Awake. Being static, it carries over
 		// to later instances.
-		if(initialzeIndex != 0){
+		if(initializeIndex != 0){
 			return;
 		}
 		start_bgmVolume = bgmSound.volume;
-		initialzeIndex++;
+		initializeIndex++;
 	}
 	void startVolumeSet(){
 		if(bgmOptionState){

@@ -46,8 +46,8 @@ public class timingGameController : MonoBehaviour {
 		}
 		// Drains 5 per second, so a full 100 lasts 20 seconds without hits.
 		currentGage = Mathf.MoveTowards(currentGage, 0, 5 * Time.deltaTime);
-		float gageG = currentGage / maxGage;
-		timeGageSprite.fillAmount = gageG;
+		float gageRatio = currentGage / maxGage;
+		timeGageSprite.fillAmount = gageRatio;
 		gageValueLabel.text = ((int)currentGage).ToString();
 		if(currentGage <= 0){
 			rocket.timingDead();
