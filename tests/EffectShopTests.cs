@@ -1,4 +1,4 @@
-// Job 11: the effect shop (open, buy, select, colour, size and density options); HSB conversion and buy rules.
+// The effect shop (open, buy, select, colour, size and density options); HSB conversion and buy rules.
 using System.Linq;
 using UnityEngine;
 using Xunit;

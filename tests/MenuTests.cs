@@ -1,4 +1,4 @@
-// Jobs 4 and 13 to 17: main menu, saving, Google Play, ads, evaluation prompt, options.
+// Main menu, saving, Google Play, ads, evaluation prompt, options.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;

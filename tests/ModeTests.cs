@@ -1,4 +1,4 @@
-// Jobs 7 to 10 and 12: endless, timing, colour and repeat modes, their windows and the share card.
+// Endless, timing, colour and repeat modes, their windows and the share card.
 using System;
 using System.Linq;
 using UnityEngine;

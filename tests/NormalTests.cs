@@ -1,4 +1,4 @@
-// Jobs 5, 6 and 18: normal mode, the portal shop, pause; the lock, portal record and speed rules.
+// Normal mode, the portal shop, pause; the lock, portal record and speed rules.
 using UnityEngine;
 using Xunit;
 

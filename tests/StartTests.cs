@@ -1,4 +1,4 @@
-// Jobs 1 to 3: start-up, company start, update prompt.
+// Start-up, company start, update prompt.
 using System.IO;
 using System.Threading;
 using UnityEngine;
