@@ -12,7 +12,7 @@ public static class Scenes {
 	public static void Register(){
 		Host.RegisterScene(0, buildLoading);
 		Host.RegisterScene(1, buildMain);
-		for(int i = 0; i < 45; i++){
+		for(int i = 0; i < gameManager.effectOwn.Length; i++){
 			Resources.Register("effectImage/effect_" + i, new Texture2D(1, 1));
 			Resources.Register("effectImage/dotLine/effect_" + i, new Texture2D(1, 1));
 		}
@@ -411,7 +411,7 @@ public static class Scenes {
 		effects.effectScroll = obj("effectScroll", e);
 		effects.UIgrid = obj("effectGrid", effects.effectScroll.transform).transform;
 		effects.UIgrid.gameObject.AddComponent<UIGrid>();
-		for(int i = 0; i < 45; i++){
+		for(int i = 0; i < effects.effectNum; i++){
 			GameObject b = intButton("effect_" + i, effects.UIgrid, effectShop, "selectEffect", i);
 			sprite("icon", b.transform);
 			sprite("new", b.transform, false);
